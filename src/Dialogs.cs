@@ -1,0 +1,8 @@
+[System.Serializable]
+public class Dialogs
+{
+    /// <summary>
+    /// JsonUtility needs a top-level object, so the list sits under "dialogs".
+    /// </summary>
+    public Dialog[] dialogs;
+}
