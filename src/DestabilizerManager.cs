@@ -20,6 +20,7 @@ public class DestabilizerManager : MonoBehaviour
 
     public float diceThrowIntervall;
     float lastDiceTimestamp;
+    float sceneStartTimestamp;
 
 
 
@@ -38,6 +39,7 @@ public class DestabilizerManager : MonoBehaviour
     void Start()
     {
         audioSource = GetComponent<AudioSource>();
+        sceneStartTimestamp = Time.time;
 
         pc = FindObjectOfType<PlayerCharacter>();
 
@@ -52,10 +54,10 @@ public class DestabilizerManager : MonoBehaviour
 
     void Update()
     {
-        // Until diceThrowIntervall seconds have passed, the state is reapplied every frame.
-        // Destabilizees that register in their own Start after this one still get the mood, and no
-        // dice are thrown yet.
-        if (Time.time < diceThrowIntervall)
+        // Until diceThrowIntervall seconds have passed since this scene started, the state is
+        // reapplied every frame. Destabilizees that register in their own Start after this one
+        // still get the mood, and no dice are thrown yet.
+        if (Time.time - sceneStartTimestamp < diceThrowIntervall)
         {
             Debug.Log("firstStateChange");
             DoChange();

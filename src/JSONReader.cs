@@ -149,9 +149,7 @@ public class JSONReader : MonoBehaviour, IDialogData
                 myDialogData[element_ID].myAnswerData[answer_ID].next_id_without_item       = answer.next_id_without_item;
                 myDialogData[element_ID].myAnswerData[answer_ID].awarded_item_id            = answer.awarded_item_id;
                 
-                // test is reset to 1 for each answer, so the on-screen text numbers every answer
-                // as 2.
-                var test = 1;
+                var test = answer_ID;
                 if (debugJSONOutput)
                 {
                     Debug.Log("Answer " + test + ": " + answer.answer + "\n" +

@@ -18,6 +18,12 @@ public class GameTests
         Assert.Equal(0, Get<DestabilizerManager>().GetCurrentMood());
         StartGame("Veggie");
         Assert.Equal(1, Get<DestabilizerManager>().GetCurrentMood());
+        Game.Start();
+        Play("wait 6", "click Wurst");
+        Get<DestabilizerManager>().flakyness = 100;
+        Play("wait 4");
+        Assert.Equal(0, Get<DestabilizerManager>().GetCurrentMood());
+        Assert.Equal("gloomy_room ghost_sad ghost_sad sad_music off on The house feels cold.", World());
     }
 
     [Fact]
