@@ -50,7 +50,7 @@ public class DialogGameObject : MonoBehaviour
             // -1 matches no button index (buttons are 0 to 2). It is passed when the dialog is
             // started rather than answered.
             var contents = currentDialogStageData.GetNextDialog(-1);
-            gui.Say(contents.Item1, contents.Item2, OnDialogButtonPressed);
+            gui.Say(contents.dialogLine, contents.answerList, OnDialogButtonPressed);
             BeginDialog();
         }
         else
@@ -67,9 +67,9 @@ public class DialogGameObject : MonoBehaviour
         {
 
             var contents = currentDialogStageData.GetNextDialog(buttonNumber);
-            gui.Say(contents.Item1, contents.Item2, OnDialogButtonPressed);
+            gui.Say(contents.dialogLine, contents.answerList, OnDialogButtonPressed);
             // The "dialog_ending" marker closes the dialog. DialogGui.Say shows nothing for it.
-            if (contents.Item1 == "dialog_ending")
+            if (contents.dialogLine == "dialog_ending")
             {
                 EndDialog();
             }
