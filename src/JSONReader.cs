@@ -149,18 +149,18 @@ public class JSONReader : MonoBehaviour, IDialogData
                 myDialogData[element_ID].myAnswerData[answer_ID].next_id_without_item       = answer.next_id_without_item;
                 myDialogData[element_ID].myAnswerData[answer_ID].awarded_item_id            = answer.awarded_item_id;
                 
-                var test = answer_ID;
+                var answerNumber = answer_ID;
                 if (debugJSONOutput)
                 {
-                    Debug.Log("Answer " + test + ": " + answer.answer + "\n" +
+                    Debug.Log("Answer " + answerNumber + ": " + answer.answer + "\n" +
                         "Next ID with Item " + answer.next_id_with_item + "\n" +
                         "Next ID without Item " + answer.next_id_without_item + "\n" +
                         "Awarded Item " + answer.awarded_item_id + "\n"
                         );
                 }
-                test++;
+                answerNumber++;
                 
-                dialogOnScreen = dialogOnScreen + "Answer " + test + ": " + answer.answer + "\n" +
+                dialogOnScreen = dialogOnScreen + "Answer " + answerNumber + ": " + answer.answer + "\n" +
                         "Next ID with Item " + answer.next_id_with_item + "\n" +
                         "Next ID without Item " + answer.next_id_without_item + "\n" +
                         "Awarded Item " + answer.awarded_item_id + "\n";
