@@ -87,10 +87,10 @@ public class JSONReader : MonoBehaviour, IDialogData
     void Start()
     {
         //wird benut um zu entscheiden wie viel energie die geist hat um frishke und zufriedene dialoge zu führen
-        dsManager = GameObject.FindObjectOfType(typeof(DestabilizerManager)) as DestabilizerManager;
+        dsManager = FindObjectOfType<DestabilizerManager>();
         
          //entscheidet welchen dialog der spieler bekommen muss, auf basis von gegejtationene items und schlüsseln
-        playerCharacter = GameObject.FindObjectOfType(typeof(PlayerCharacter)) as PlayerCharacter;
+        playerCharacter = FindObjectOfType<PlayerCharacter>();
 
         // writes if mood is happy or sad
         if (debugJSONOutput)
