@@ -15,8 +15,7 @@ public class DestabilizerManager : MonoBehaviour
     /// Stays 1 unless a SceneLoadData from the menu overrides it.
     /// </summary>
     private int currentState = 1;//Mood Down means "bad"
-    private int previouseState = 1;
-    private int previousState;
+    private int previousState = 1;
 
     public float diceThrowIntervall;
     float lastDiceTimestamp;
@@ -47,7 +46,7 @@ public class DestabilizerManager : MonoBehaviour
         if (sceneLoadData != null)
         {
             currentState = sceneLoadData.loadThisState;
-            previouseState = sceneLoadData.loadThisState;
+            previousState = sceneLoadData.loadThisState;
         }
         DoChange();
     }
@@ -93,11 +92,11 @@ public class DestabilizerManager : MonoBehaviour
             // Cycles through the states. With numberOfStates 2: 1→0→1. numberOfStates must be
             // above 0.
             currentState = currentState % numberOfStates;
-            if (currentState != previouseState)
+            if (currentState != previousState)
             {
                 PlayChangeAudio();
                 DoChange();
-                previouseState = currentState;
+                previousState = currentState;
             }
 
         }
